@@ -10,7 +10,7 @@ namespace EditionBase
             // Null, empty or whitespace-only input means the editor is not offered, so no error is
             // raised.
             if (string.IsNullOrWhiteSpace(pdfArchitectResourceString))
-                return PDFArchitectOfferOptions.NotInPDFCreator;
+                return PDFArchitectOfferOptions.NoPdfArchitect;
 
             // Enum.TryParse accepts a member name, case-sensitive, or a numeric string.
             if (!Enum.TryParse<PDFArchitectOfferOptions>(pdfArchitectResourceString, out PDFArchitectOfferOptions pdfArchitectOptions))

@@ -1,0 +1,6 @@
+namespace taldario.PDFCreator.Setup.Shared.Helper
+{
+    public class InstallCheckProperties
+    {
+    }
+}

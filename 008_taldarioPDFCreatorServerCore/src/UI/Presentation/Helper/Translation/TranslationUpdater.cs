@@ -1,0 +1,10 @@
+namespace taldario.PDFCreator.UI.Presentation.Helper.Translation
+{
+    public interface ITranslationUpdater
+    {
+    }
+
+    public class TranslationUpdater : ITranslationUpdater
+    {
+    }
+}
