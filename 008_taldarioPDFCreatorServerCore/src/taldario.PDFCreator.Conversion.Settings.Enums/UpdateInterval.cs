@@ -1,0 +1,10 @@
+namespace taldario.PDFCreator.Conversion.Settings.Enums
+{
+    public enum UpdateInterval
+    {
+        Never,
+        Daily,
+        Weekly,
+        Monthly
+    }
+}

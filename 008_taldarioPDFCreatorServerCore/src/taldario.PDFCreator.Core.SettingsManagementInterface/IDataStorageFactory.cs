@@ -1,0 +1,9 @@
+using taldario.DataStorage.Storage;
+
+namespace taldario.PDFCreator.Core.SettingsManagementInterface
+{
+    public interface IDataStorageFactory
+    {
+        IStorage BuildIniStorage(string fileName);
+    }
+}

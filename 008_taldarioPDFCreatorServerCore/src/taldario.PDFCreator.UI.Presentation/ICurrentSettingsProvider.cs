@@ -1,0 +1,10 @@
+namespace taldario.PDFCreator.UI.Presentation
+{
+    public interface ICurrentSettingsProvider
+    {
+    }
+
+    public interface ISelectedProfileProvider
+    {
+    }
+}
