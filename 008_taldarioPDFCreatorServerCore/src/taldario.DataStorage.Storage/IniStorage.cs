@@ -44,7 +44,7 @@ namespace taldario.DataStorage.Storage
                     file.AppendLine(entry.Key.Substring(entry.Key.LastIndexOf('\\') + 1) + "=" + entry.Value);
                 file.AppendLine();
             }
-            File.WriteAllText(_fileName, file.ToString(), Encoding.UTF8);
+            File.WriteAllText(_fileName, file.ToString(), new UTF8Encoding(false));
         }
     }
 }
