@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Pipes;
 using System.Threading;
 using SystemWrapper.IO;
+using taldario.Communication;
 using taldario.DataStorage;
 using taldario.DataStorage.Storage;
 using taldario.PDFCreator.Utilities;
@@ -43,13 +44,15 @@ namespace Tests.PrintJobSource
                     Assert.Equal(("a.ps", "b.ps"), (inf.GetValue("0\\SpoolFileName"), inf.GetValue("1\\SpoolFileName")));
                     Assert.Equal(("Report", "alice"), (inf.GetValue("0\\DocumentTitle"), inf.GetValue("1\\UserName")));
 
-                    Thread.Sleep(500);
+                    for (var i = 0; i < 100 && messages.Count < 2; i++)
+                        Thread.Sleep(100);
                     lock (messages)
                         Assert.Equal(new[] { "NewJob|" + first, "NewJob|" + second }, messages);
                 }
                 finally
                 {
                     stop.Cancel();
+                    new PipeServer("PDFCreator-Server", "PDFCreator-Server").IsServerRunning();
                     Directory.Delete(jobFolder, true);
                     foreach (var folder in new[] { jobName, jobName + "_2" })
                         if (Directory.Exists(Path.Combine(SpoolFolder, folder)))
@@ -79,18 +82,10 @@ namespace Tests.PrintJobSource
         {
             while (true)
             {
-                try
-                {
-                    pipe.WaitForConnectionAsync(stop).Wait();
-                }
-                catch
-                {
-                    pipe.Dispose();
-                    return;
-                }
+                pipe.WaitForConnection();
                 // The next instance listens before this one closes, so a client that connects in
                 // between is not lost.
-                var next = NewPipeServer();
+                var next = stop.IsCancellationRequested ? null : NewPipeServer();
                 using (pipe)
                 {
                     var message = new StreamReader(pipe).ReadToEnd();
@@ -98,13 +93,15 @@ namespace Tests.PrintJobSource
                         lock (messages)
                             messages.Add(message);
                 }
+                if (next == null)
+                    return;
                 pipe = next;
             }
         }
 
         private static NamedPipeServerStream NewPipeServer()
         {
-            return new NamedPipeServerStream("PDFCreator-Server", PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+            return new NamedPipeServerStream("PDFCreator-Server", PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances);
         }
 
         [Fact]
