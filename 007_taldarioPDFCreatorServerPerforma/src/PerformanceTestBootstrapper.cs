@@ -56,7 +56,6 @@ using SystemWrapper.IO;
 using SystemWrapper.Microsoft.Win32;
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows.Media;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -68,7 +69,7 @@ namespace Tests.PrintJobSource
             var infFile = Path.Combine(jobFolder, jobName + ".inf");
             File.WriteAllText(infFile, "[0]\r\nSpoolFileName=a.ps\r\nDocumentTitle=Report\r\n[1]\r\nSpoolFileName=" + Path.Combine(jobFolder, "b.ps") + "\r\nUserName=alice\r\n");
 
-            var startInfo = new ProcessStartInfo("mono", "PrintJobSource.exe \"/InfoDataFile=" + infFile + "\"") { UseShellExecute = false };
+            var startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintJobSource.exe") + "\" \"/InfoDataFile=" + infFile + "\"") { UseShellExecute = false };
             startInfo.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Path.Combine(jobFolder, "eventlog");
             using (var process = Process.Start(startInfo))
                 process.WaitForExit();

@@ -13,7 +13,12 @@ namespace taldario.PDFCreator.Core.Printing.Port
     /// </summary>
     public class PrinterPortReader : IPrinterPortReader
     {
-        private const string PortKey = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Print\Monitors\PDFCreator Server\Ports\PDFCreatorServer";
+        /// <summary>
+        /// The port that the server's printers print to.
+        /// </summary>
+        internal const string PortName = "PDFCreatorServer";
+
+        private const string PortKey = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Print\Monitors\PDFCreator Server\Ports\" + PortName;
         private readonly IRegistry _registry;
 
         public PrinterPortReader(IRegistry registry)

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using NLog;
 using NLog.Config;
+using NLog.Targets;
 using taldario.PDFCreator.Conversion.Settings.Enums;
 
 namespace taldario.PDFCreator.Core.Services.Logging
@@ -27,6 +28,18 @@ namespace taldario.PDFCreator.Core.Services.Logging
             var config = new LoggingConfiguration();
             config.AddRule(LogLevel.FromString(loggingLevel.ToString()), LogLevel.Fatal, logCollector);
             LogManager.Configuration = config;
+        }
+
+        /// <summary>
+        /// Logs at the given level into the file, which LogFile then names.
+        /// </summary>
+        public static void InitFileLogger(string appName, LoggingLevel loggingLevel, string logFile)
+        {
+            var config = new LoggingConfiguration();
+            var fileTarget = new FileTarget(appName) { FileName = logFile, Layout = "${longdate} [${level}] ${logger}: ${message}" };
+            config.AddRule(LogLevel.FromString(loggingLevel.ToString()), LogLevel.Fatal, fileTarget);
+            LogManager.Configuration = config;
+            LogFile = logFile;
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace taldario.PDFCreatorServer.PerformanceTest.Test
+{
+    internal interface IPerformanceTestFactory
+    {
+        PerformanceTest BuildPerformanceTest(Preset preset, GeneralSettings settings);
+
+        bool CheckSetup();
+    }
+}

@@ -1,0 +1,11 @@
+// Registered in the container; the jobs of this project call nothing of these.
+namespace taldario.PDFCreator.Conversion.ActionsInterface
+{
+    public interface IAction
+    {
+    }
+
+    public interface IActionOrderHelper
+    {
+    }
+}

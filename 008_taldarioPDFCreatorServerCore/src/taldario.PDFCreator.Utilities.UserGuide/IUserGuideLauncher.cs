@@ -1,0 +1,7 @@
+// Registered in the container; the jobs of this project call nothing of these.
+namespace taldario.PDFCreator.Utilities.UserGuide
+{
+    public interface IUserGuideLauncher
+    {
+    }
+}
