@@ -36,7 +36,7 @@ namespace taldario.PDFCreator.Core.Services.Logging
         public static void InitFileLogger(string appName, LoggingLevel loggingLevel, string logFile)
         {
             var config = new LoggingConfiguration();
-            var fileTarget = new FileTarget(appName) { FileName = logFile, Layout = "${longdate} [${level}] ${logger}: ${message}" };
+            var fileTarget = new FileTarget(appName) { FileName = logFile, Layout = PerThreadLogCollector.LineLayout };
             config.AddRule(LogLevel.FromString(loggingLevel.ToString()), LogLevel.Fatal, fileTarget);
             LogManager.Configuration = config;
             LogFile = logFile;

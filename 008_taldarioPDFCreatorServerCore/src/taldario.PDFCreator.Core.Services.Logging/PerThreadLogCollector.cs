@@ -14,13 +14,14 @@ namespace taldario.PDFCreator.Core.Services.Logging
     /// </summary>
     public class PerThreadLogCollector : TargetWithLayout
     {
+        internal const string LineLayout = "${longdate} [${level}] ${logger}: ${message}";
         private readonly HashSet<string> _threadNames;
         private readonly Dictionary<string, StringBuilder> _logs = new Dictionary<string, StringBuilder>();
 
         public PerThreadLogCollector(IEnumerable<string> threadNames)
         {
             _threadNames = new HashSet<string>(threadNames);
-            Layout = "${longdate} [${level}] ${logger}: ${message}";
+            Layout = LineLayout;
         }
 
         internal string EventLogSource { get; set; }
