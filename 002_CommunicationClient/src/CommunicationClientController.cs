@@ -139,6 +139,7 @@ namespace CommunicationClient
         {
             // The port is read at each connect, so a changed port takes effect on the next
             // connection.
+            _hubConnection?.Dispose();
             _hubConnection = new HubConnection($@"http://localhost:{_settingsProvider.Settings.ServiceIOPort}/");
             _hubConnection.Error += async e => await HubConnectionOnErrorAsync(e);
             _proxies = new Dictionary<string, IHubProxy>();
@@ -173,9 +174,9 @@ namespace CommunicationClient
                 }
                 catch (Exception e)
                 {
-                    // Runs inside the semaphore; its Stop call does not take the semaphore because
-                    // IsConnected is still false here.
-                    await HubConnectionOnErrorAsync(e);
+                    // Not awaited: this runs inside the semaphore, and the reconnect loop that the
+                    // error handling starts calls Connect, which must find the semaphore free.
+                    _ = HubConnectionOnErrorAsync(e);
                     _logger.Warn("Error during connection to service: " + e.Message);
                     return false;
                 }

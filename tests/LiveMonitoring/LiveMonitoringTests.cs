@@ -78,6 +78,40 @@ namespace Tests.LiveMonitoring
             Assert.False(client.IsConnected);
         }
 
+        [Fact]
+        public void AFailedConnectReturnsAndLeavesTheClientFreeToConnectLater()
+        {
+            var port = FreePort();
+            var settingsManager = new CountingSettingsManager();
+            settingsManager.Settings.ServerAppSettings.ServiceIOPort = port;
+            var settingsProvider = new ServerSettingsProvider(settingsManager);
+            var heard = new BlockingCollection<string>();
+            var events = new ServiceClientEvents();
+            events.ConnectionChanged += (s, connected) => heard.Add("Connected " + connected);
+            events.ServiceStarted += (s, e) => heard.Add("Started");
+            events.ServiceStopped += (s, e) => heard.Add("Stopped");
+            var service = new PdfCreatorServiceStandIn();
+            var client = new CommunicationClientController(new List<IServerToClientHandler>(), service, new ServerCurrentSettings<ServerAppSettings>(s => s.ServerAppSettings, new ServerCurrentSettingsProvider(settingsProvider)), events);
+
+            // Nothing listens yet, so the connect fails and the reconnect loop waits for its next try.
+            service.Start();
+            Assert.Equal(new[] { "Stopped", "Started" }, Take(heard, 2));
+
+            GlobalHost.DependencyResolver.Register(typeof(TaldaRioServiceHub), () => new TaldaRioServiceHub(new RunningJobsTracker(), settingsManager));
+            var server = new CommunicationServerController(settingsProvider);
+            server.Start();
+            WaitUntilListening(port);
+            try
+            {
+                Assert.True(client.Start().Wait(TimeSpan.FromSeconds(10)));
+                Assert.True(client.IsConnected);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
         private static string[] Take(BlockingCollection<string> heard, int count)
         {
             var taken = new List<string>();
