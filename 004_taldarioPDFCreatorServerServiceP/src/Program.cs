@@ -13,6 +13,7 @@ using taldario.PDFCreatorServer.Service.ServiceCore;
 using taldario.PDFCreatorServer.Service.ServiceCore.Wrapper;
 using SystemInterface.IO;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Microsoft.Win32;
@@ -80,12 +81,13 @@ namespace taldario.PDFCreatorServer.Service.PrintJobSource
 
                     try
                     {
-                        // If the move fails, the original path is still sent to the service;
-                        // nothing is logged for the failure.
+                        // If the move fails, the files moved so far go back, the failure is logged
+                        // and the original path is sent to the service.
                         path = EnsureJobFileIsInSpoolForService(path);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        Logger.Warn("Print Job {0} could not be moved to the spool folder: {1}", path, ex.Message);
                     }
 
                     // The job is only announced if the service's pipe is up; otherwise the files
@@ -170,21 +172,32 @@ namespace taldario.PDFCreatorServer.Service.PrintJobSource
 
             Directory.CreateDirectory(newOutputFolder);
 
-            foreach (var sourceFile in oldJobInfo.SourceFiles)
-            {
-                var newJobFilename = Path.Combine(newOutputFolder, Path.GetFileName(sourceFile.Filename));
-                File.Move(sourceFile.Filename, newJobFilename);
-                // The .inf keeps only the bare file name, so the service resolves each source file
-                // relative to the folder holding the new .inf; files must all land in that one
-                // folder.
-                sourceFile.Filename = Path.GetFileName(sourceFile.Filename);
-            }
-
             var newInfFilename = Path.Combine(newOutputFolder, infFileName + ".inf");
+            // Holds each moved file's new and old path, so a failure can put the files back.
+            var movedFiles = new Dictionary<string, string>();
+            try
+            {
+                foreach (var sourceFile in oldJobInfo.SourceFiles)
+                {
+                    var newJobFilename = Path.Combine(newOutputFolder, Path.GetFileName(sourceFile.Filename));
+                    File.Move(sourceFile.Filename, newJobFilename);
+                    movedFiles.Add(newJobFilename, sourceFile.Filename);
+                    // The .inf keeps only the bare file name, so the service resolves each source file
+                    // relative to the folder holding the new .inf; files must all land in that one
+                    // folder.
+                    sourceFile.Filename = Path.GetFileName(sourceFile.Filename);
+                }
 
-            // The new .inf is written before the old one is deleted, so a failure in between
-            // leaves a copy rather than losing the job description.
-            jobInfoManager.SaveToInfFile(oldJobInfo, newInfFilename);
+                // The new .inf is written before the old one is deleted, so a failure in between
+                // leaves a copy rather than losing the job description.
+                jobInfoManager.SaveToInfFile(oldJobInfo, newInfFilename);
+            }
+            catch
+            {
+                foreach (var movedFile in movedFiles)
+                    File.Move(movedFile.Key, movedFile.Value);
+                throw;
+            }
             File.Delete(infFile);
 
             Logger.Info("File moved from {0} to {1}", infFile, newInfFilename);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
+using System.Linq;
 using System.Threading;
 using SystemWrapper.IO;
 using taldario.Communication;
@@ -62,13 +63,45 @@ namespace Tests.PrintJobSource
             }
         }
 
+        [Fact]
+        public void AJobWhoseFilesCannotAllBeMovedStaysWhereItWas()
+        {
+            var jobFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            var jobName = "job" + Path.GetRandomFileName().Replace(".", "");
+            try
+            {
+                // Two files of the same name cannot both land in the job's one spool folder.
+                foreach (var folder in new[] { "first", "second" })
+                    File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(jobFolder, folder)).FullName, "page.ps"), folder);
+                var infFile = Path.Combine(jobFolder, jobName + ".inf");
+                File.WriteAllText(infFile, "[0]\r\nSpoolFileName=first/page.ps\r\n[1]\r\nSpoolFileName=second/page.ps\r\n");
+
+                Run(infFile, jobFolder);
+
+                Assert.True(File.Exists(infFile));
+                Assert.Equal("first", File.ReadAllText(Path.Combine(jobFolder, "first", "page.ps")));
+                Assert.Equal("second", File.ReadAllText(Path.Combine(jobFolder, "second", "page.ps")));
+                Assert.Contains("could not be moved to the spool folder", string.Join("\n", Directory.GetFiles(Path.Combine(jobFolder, "eventlog"), "*", SearchOption.AllDirectories).Select(File.ReadAllText)));
+            }
+            finally
+            {
+                Directory.Delete(jobFolder, true);
+                if (Directory.Exists(Path.Combine(SpoolFolder, jobName)))
+                    Directory.Delete(Path.Combine(SpoolFolder, jobName), true);
+            }
+        }
+
         private static void RunOnNewInf(string jobFolder, string jobName)
         {
             File.WriteAllText(Path.Combine(jobFolder, "a.ps"), "Page 1");
             File.WriteAllText(Path.Combine(jobFolder, "b.ps"), "Page 2");
             var infFile = Path.Combine(jobFolder, jobName + ".inf");
             File.WriteAllText(infFile, "[0]\r\nSpoolFileName=a.ps\r\nDocumentTitle=Report\r\n[1]\r\nSpoolFileName=" + Path.Combine(jobFolder, "b.ps") + "\r\nUserName=alice\r\n");
+            Run(infFile, jobFolder);
+        }
 
+        private static void Run(string infFile, string jobFolder)
+        {
             var startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintJobSource.exe") + "\" \"/InfoDataFile=" + infFile + "\"") { UseShellExecute = false };
             startInfo.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Path.Combine(jobFolder, "eventlog");
             using (var process = Process.Start(startInfo))
