@@ -64,10 +64,8 @@ namespace taldario.PDFCreatorServer.Service.CommunicationServer
                 }
                 catch (Exception e)
                 {
-                    // Start errors are only logged when they wrap an inner exception; others are
-                    // swallowed silently.
-                    if (e.InnerException != null)
-                        _logger.Warn("Could not start the live monitoring service:\n" + e.InnerException.Message);
+                    // Start errors are logged with the message of the exception they wrap, if any.
+                    _logger.Warn("Could not start the live monitoring service:\n" + (e.InnerException ?? e).Message);
                 }
             });
         }

@@ -273,7 +273,7 @@ namespace taldario.PDFCreatorServer.PerformanceTest.Test
             if (LoggingHelper.LogFile != null)
                 parameters += " /log";
 
-            var pdfCreatorPrinterProcess = new Process();
+            using var pdfCreatorPrinterProcess = new Process();
 
             var startInfo = new ProcessStartInfo("PerformanceTestPrinter.exe", parameters)
             {
