@@ -20,7 +20,7 @@ namespace CommunicationClient
     public class CommunicationClientController : ICommunicationClientController
     {
         private const string HubName = "taldarioServiceHub";
-        private readonly IEnumerable<IServerToClientHandler> _handler;
+        private readonly IEnumerable<IServerToClientHandler> _handlers;
         private readonly ICurrentSettings<ServerAppSettings> _settingsProvider;
         private readonly IServiceClientEvents _serviceClientEvents;
 
@@ -37,9 +37,9 @@ namespace CommunicationClient
         private IPdfCreatorService ServiceController { get; set; }
         private bool _isReconnecting;
 
-        public CommunicationClientController(IEnumerable<IServerToClientHandler> handler, IPdfCreatorService serviceController, ICurrentSettings<ServerAppSettings> settingsProvider, IServiceClientEvents serviceClientEvents)
+        public CommunicationClientController(IEnumerable<IServerToClientHandler> handlers, IPdfCreatorService serviceController, ICurrentSettings<ServerAppSettings> settingsProvider, IServiceClientEvents serviceClientEvents)
         {
-            _handler = handler;
+            _handlers = handlers;
             _settingsProvider = settingsProvider;
             _serviceClientEvents = serviceClientEvents;
             SetupServiceController(serviceController);
@@ -146,7 +146,7 @@ namespace CommunicationClient
             var proxy = _hubConnection.CreateHubProxy(HubName);
             // Handlers must register before Start, as the proxy only receives callbacks subscribed
             // before the connection opens.
-            foreach (var serverToClientHandler in _handler)
+            foreach (var serverToClientHandler in _handlers)
                 serverToClientHandler.RegisterActionToProxy(proxy);
             _proxies.Add(HubName, proxy);
         }
@@ -198,7 +198,7 @@ namespace CommunicationClient
             }
         }
 
-        private async Task HubConnectionOnErrorAsync(Exception obj)
+        private async Task HubConnectionOnErrorAsync(Exception error)
         {
             await Stop();
             try

@@ -104,29 +104,29 @@ namespace taldario.PDFCreatorServer.PerformanceTest
                 return false;
             }
 
-            var o1 = o as GeneralSettings;
+            var other = o as GeneralSettings;
             
-            if (!Equals(CreatePrintJobsFirst, o1.CreatePrintJobsFirst))
+            if (!Equals(CreatePrintJobsFirst, other.CreatePrintJobsFirst))
             {
                 return false;
             }
 
-            if (!Equals(Log, o1.Log))
+            if (!Equals(Log, other.Log))
             {
                 return false;
             }
 
-            if (!Equals(OnePortPerPrinter, o1.OnePortPerPrinter))
+            if (!Equals(OnePortPerPrinter, other.OnePortPerPrinter))
             {
                 return false;
             }
 
-            if (!Equals(PrintDocumentsFolder, o1.PrintDocumentsFolder))
+            if (!Equals(PrintDocumentsFolder, other.PrintDocumentsFolder))
             {
                 return false;
             }
 
-            if (!Equals(Runs, o1.Runs))
+            if (!Equals(Runs, other.Runs))
             {
                 return false;
             }

@@ -14,7 +14,6 @@ using taldario.PDFCreator.Conversion.Settings.Enums;
 using taldario.PDFCreator.Conversion.Actions;
 using taldario.PDFCreator.Core.Printing.Printer;
 using taldario.PDFCreator.Core.Printing.Port;
-using taldario.PDFCreator.Core.Services;
 using taldario.PDFCreator.Core.Services.Translation;
 using taldario.PDFCreator.Core.SettingsManagement;
 using taldario.PDFCreator.Core.SettingsManagement.DefaultSettings;
@@ -34,12 +33,10 @@ using taldario.PDFCreator.Utilities.UserGuide;
 using taldario.PDFCreator.UI.Presentation.UserControls.Dialogs;
 using taldario.PDFCreator.UI.Presentation.UserControls.Misc;
 using taldario.Obsidian;
-using taldario.Obsidian.Helper;
 using taldario.Obsidian.Interaction;
 using taldario.Obsidian.Trigger;
 using taldario.PDFCreator.UI.Interactions;
 using taldario.PDFCreatorServer.PerformanceTest.Test;
-using taldario.PDFCreatorServer.Service.ServiceCore;
 using taldario.PDFCreatorServer.Service.ServiceCore.Assistant;
 using taldario.PDFCreatorServer.Service.ServiceCore.EventHandling;
 using taldario.PDFCreatorServer.Service.ServiceCore.Helper;
@@ -47,7 +44,6 @@ using taldario.PDFCreatorServer.Service.ServiceCore.SettingsHandling;
 using taldario.PDFCreatorServer.Service.ServiceCore.Wrapper;
 using taldario.PDFCreatorServer.Service.Settings;
 using taldario.PDFCreatorServer.UI.Presentation;
-using taldario.PDFCreatorServer.UI.Presentation.Helper;
 using taldario.PDFCreatorServer.UI.Presentation.Settings;
 using SimpleInjector;
 using SystemInterface.IO;
@@ -240,8 +236,8 @@ namespace taldario.PDFCreatorServer.PerformanceTest
 
         private void RegisterInteractions()
         {
-            ViewRegistry.RegisterInteraction(typeof(MessageInteraction), typeof(MessageView), (WindowOptions)null);
-            ViewRegistry.RegisterInteraction(typeof(InputInteraction), typeof(InputInteractionView), (WindowOptions)null);
+            ViewRegistry.RegisterInteraction(typeof(MessageInteraction), typeof(MessageView), null);
+            ViewRegistry.RegisterInteraction(typeof(InputInteraction), typeof(InputInteractionView), null);
         }
 
         /// <summary>

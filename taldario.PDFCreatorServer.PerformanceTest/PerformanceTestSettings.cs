@@ -1,6 +1,5 @@
 using taldario.DataStorage;
 using taldario.DataStorage.Storage;
-using System;
 using System.Collections.ObjectModel;
 
 namespace taldario.PDFCreatorServer.PerformanceTest

@@ -1,5 +1,4 @@
-using taldario.CustomScriptAction;
-using taldario.DataStorage;
+using taldario.DataStorage.Storage;
 using taldario.PDFCreator.Conversion.Jobs;
 using taldario.PDFCreator.Conversion.Settings;
 using taldario.PDFCreator.Core.Printing.Printer;
@@ -8,7 +7,6 @@ using taldario.PDFCreator.UI.Presentation.Assistants;
 using taldario.PDFCreatorServer.Service.ServiceCore.SettingsHandling;
 using taldario.PDFCreatorServer.Service.Settings;
 using System.Collections.Generic;
-using IStorage = taldario.DataStorage.Storage.IStorage;
 
 namespace taldario.PDFCreatorServer.PerformanceTest
 {
@@ -39,7 +37,7 @@ namespace taldario.PDFCreatorServer.PerformanceTest
         public PerformanceTestSettings LoadSettings()
         {
             // Relative file name, so the file is resolved against the process working directory.
-            var iniStorage = new taldario.DataStorage.Storage.IniStorage("PerformanceTestSettings.ini");
+            var iniStorage = new IniStorage("PerformanceTestSettings.ini");
             var settings = new PerformanceTestSettings();
             settings.LoadData(iniStorage);
             // Stores a copy, not the returned object, so edits to the returned settings show up as

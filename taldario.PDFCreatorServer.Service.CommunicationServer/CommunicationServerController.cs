@@ -1,9 +1,9 @@
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNet.SignalR;
 using Microsoft.Owin.Hosting;
 using NLog;
-using taldario.PDFCreator.Core.Services.JobEvents;
 using taldario.PDFCreatorServer.Service.CommunicationServer.Hubs;
 using taldario.PDFCreatorServer.Service.ServiceCore.DirectCommunication;
 using taldario.PDFCreatorServer.Service.ServiceCore.SettingsHandling;
@@ -23,7 +23,7 @@ namespace taldario.PDFCreatorServer.Service.CommunicationServer
         /// Starts unsignalled; the host stays up until Stop sets it, and it is never reset, so a
         /// second Start after Stop would return at once.
         /// </summary>
-        private readonly System.Threading.ManualResetEvent _serviceStoppedResetEvent = new System.Threading.ManualResetEvent(false);
+        private readonly ManualResetEvent _serviceStoppedResetEvent = new ManualResetEvent(false);
 
         private readonly Logger _logger = LogManager.GetCurrentClassLogger();
 
@@ -50,15 +50,15 @@ namespace taldario.PDFCreatorServer.Service.CommunicationServer
             Task.Run(() =>
             {
                 var port = _provider.Settings.ServerAppSettings.ServiceIOPort;
-                var localhost = $"http://localhost:{port}/";
+                var url = $"http://localhost:{port}/";
                 // The URL and the Port option carry the same value; a port already in use fails
                 // here.
-                var startOptions = new StartOptions(localhost) { Port = port };
+                var startOptions = new StartOptions(url) { Port = port };
                 try
                 {
                     using (WebApp.Start<WebAppStartup>(startOptions))
                     {
-                        Console.WriteLine(@"Server running on {0}", localhost);
+                        Console.WriteLine(@"Server running on {0}", url);
                         _serviceStoppedResetEvent.WaitOne();
                     }
                 }

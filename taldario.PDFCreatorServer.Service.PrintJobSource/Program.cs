@@ -1,7 +1,6 @@
 using NLog;
 using taldario.Communication;
 using taldario.PDFCreator.Conversion.Jobs;
-using taldario.PDFCreator.Conversion.Jobs.JobInfo;
 using taldario.PDFCreator.Conversion.Settings;
 using taldario.PDFCreator.Conversion.Settings.Enums;
 using taldario.PDFCreator.Core.Printing.Port;
@@ -11,13 +10,11 @@ using taldario.PDFCreator.Utilities;
 using taldario.PDFCreator.Utilities.IO;
 using taldario.PDFCreatorServer.Service.ServiceCore;
 using taldario.PDFCreatorServer.Service.ServiceCore.Wrapper;
-using SystemInterface.IO;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Microsoft.Win32;
-using SystemInterface.Microsoft.Win32;
 using SystemWrapper.IO;
 using SystemWrapper.Microsoft.Win32;
 
@@ -72,10 +69,10 @@ namespace taldario.PDFCreatorServer.Service.PrintJobSource
             InitializeLogging();
             try
             {
-                var clp = new CommandLineParser(args);
-                if (clp.HasArgumentWithValue("InfoDataFile"))
+                var commandLineParser = new CommandLineParser(args);
+                if (commandLineParser.HasArgumentWithValue("InfoDataFile"))
                 {
-                    var path = clp.GetArgument("InfoDataFile");
+                    var path = commandLineParser.GetArgument("InfoDataFile");
 
                     Logger.Debug("PrintJobSource called with inf file: {0}", path);
 

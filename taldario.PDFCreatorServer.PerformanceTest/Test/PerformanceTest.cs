@@ -6,10 +6,10 @@ using System.Linq;
 using System.Threading;
 using NLog;
 using taldario.PDFCreator.Conversion.Jobs;
-using taldario.PDFCreator.Conversion.Settings;
 using taldario.PDFCreator.Core.Printing.Printer;
 using taldario.PDFCreator.Core.Services.Logging;
 using taldario.PDFCreator.UI.Presentation.Assistants;
+using taldario.PDFCreator.UI.Presentation.Wrapper;
 using taldario.PDFCreatorServer.PerformanceTest.Result;
 using taldario.PDFCreatorServer.Service.ServiceCore.Factories;
 using taldario.PDFCreatorServer.Service.ServiceCore.SettingsHandling;
@@ -140,19 +140,19 @@ namespace taldario.PDFCreatorServer.PerformanceTest.Test
             var threads = new List<Thread>();
             // Remainder goes one each to the first printers, e.g. 7 jobs over 3 printers gives 3,
             // 2, 2. Zero printers throws DivideByZeroException.
-            var numberOfJobs = _numberOfJobs / _numberOfPrinters;
+            var jobsPerPrinter = _numberOfJobs / _numberOfPrinters;
             var numberOfJobLeftoverToDistribute = _numberOfJobs % _numberOfPrinters;
             for (var i = 0; i < _numberOfPrinters; i++)
             {
                 var printerName = _printerNameBase + i;
                 // Copied into a local per iteration so each thread lambda captures its own count.
-                var actuallyNumberOfJobs = numberOfJobs;
+                var jobsForPrinter = jobsPerPrinter;
                 if (numberOfJobLeftoverToDistribute > 0)
                 {
-                    actuallyNumberOfJobs++;
+                    jobsForPrinter++;
                     numberOfJobLeftoverToDistribute--;
                 }
-                var thread = new Thread(() => { CreatePrintJobs(printerName, actuallyNumberOfJobs); });
+                var thread = new Thread(() => { CreatePrintJobs(printerName, jobsForPrinter); });
                 // Each printer gets its own STA thread running a separate printer process, so
                 // printers spool in parallel.
                 thread.SetApartmentState(ApartmentState.STA);
@@ -258,7 +258,7 @@ namespace taldario.PDFCreatorServer.PerformanceTest.Test
         {
             // Also creates the service wrapper that StartService uses later, so Setup must run
             // before any start.
-            _service = new PdfCreatorService(new ServiceControllerWrapper(new ServiceFactory()), new PDFCreator.UI.Presentation.Wrapper.DispatcherFactory());
+            _service = new PdfCreatorService(new ServiceControllerWrapper(new ServiceFactory()), new DispatcherFactory());
             if (_service.IsRunning())
                 _service.Stop();
         }

@@ -1,5 +1,4 @@
 using System.IO;
-using taldario.DataStorage;
 using taldario.DataStorage.Storage;
 using taldario.PDFCreator.Conversion.Jobs;
 using taldario.PDFCreator.Conversion.Jobs.JobInfo;

@@ -13,7 +13,6 @@ using ServiceStandIn;
 using taldario.PDFCreator.Conversion.Jobs.JobInfo;
 using taldario.PDFCreator.Conversion.Jobs.Jobs;
 using taldario.PDFCreator.Core.Services.JobEvents;
-using taldario.PDFCreator.Core.SettingsManagement.Helper;
 using taldario.PDFCreatorServer.Service.CommunicationServer;
 using taldario.PDFCreatorServer.Service.CommunicationServer.Hubs;
 using taldario.PDFCreatorServer.Service.ServiceCore.EventHandling;
