@@ -1,6 +1,6 @@
 using taldario.PDFCreator.Conversion.Actions.Actions.Dropbox;
 
-// Registered in the container; the jobs of this project call nothing of these.
+// Registered in the container only; nothing in this project calls their members.
 namespace taldario.PDFCreator.Conversion.Dropbox
 {
     public interface IDropboxTokenCache

@@ -1,4 +1,4 @@
-// Registered in the container; the jobs of this project call nothing of these.
+// Registered in the container only; nothing in this project calls their members.
 namespace taldario.PDFCreator.Utilities
 {
     public interface IPathUtil
