@@ -1,6 +1,6 @@
 // Stand-in for the SignalR server's transport, which no registry serves here: answers the real
 // SignalR .NET client over HTTP (negotiate, server-sent events, start, send, abort) and calls hub
-// methods by name. Written from what the client sends and expects; see shared/SIGNALR.md.
+// methods by name. Written from what the client sends and expects.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
